@@ -1,0 +1,40 @@
+using UnityEngine;
+using System;
+
+namespace AdColony {
+	/// Pub services notification type.
+	[Flags]
+	public enum PubServicesNotificationType : int {
+		None = 0,
+		/// <summary>
+		/// Bit flags, so Toast and Modal can be combined; None is the empty set.
+		/// </summary>
+		Toast = 1 << 0,
+		Modal = 1 << 1
+	}
+
+	/// Pub services push notification type.
+	[Flags]
+	public enum PubServicesPushNotificationType : int {
+		None = 0,
+		Badge = 1,
+		Sound = 2,
+		/// <summary>
+		/// Alert is 3, equal to Badge | Sound, so it cannot be told apart from that combination as
+		/// a flag.
+		/// </summary>
+		Alert = 3
+	}
+
+	/// Pub services status type.
+	public enum PubServicesStatusType : int {
+		Unknown = 0,
+		Unavailable = 1,
+		Connecting = 2,
+		Available = 3,
+		Invisible = 4,
+		Maintenance = 5,
+		Disabled = 6,
+		Banned = 7
+	}
+}

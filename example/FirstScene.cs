@@ -13,7 +13,7 @@ public class FirstScene
     public GameObject[] levels = new GameObject[7];
     public GamePlayController controller;
     public Text objectiveText;
-    public GameObject player, lights, rock1, rock2, roadSide, completePanel, failPanel1, failPanel2;
+    public GameObject player, lights, rock1, rock2, arrow1, arrow2, roadSide, completePanel, failPanel1, failPanel2;
     public VehicleController vehicle;
     public InputManager inputManager;
 
@@ -56,13 +56,13 @@ public class FirstScene
         scene.inputManager.Cars[1] = input;
         scene.inputManager.lights = scene.lights;
 
-        var arrows = Make("StoneArrows", level1).AddComponent<StoneArrowFollow>();
+        var follow = Make("StoneArrows", level1).AddComponent<StoneArrowFollow>();
         scene.rock1 = Make("Rock1", level1);
         scene.rock2 = Make("Rock2", level1);
         scene.rock2.transform.localPosition = new Vector3(12f, 0f, 5f);
-        arrows.stones = new[] { scene.rock1, scene.rock2 };
-        arrows.arrows = new[] { Make("Arrow1", level1), Make("Arrow2", level1) };
-        arrows.gamePlayController = controller;
+        follow.stones = new[] { scene.rock1, scene.rock2 };
+        follow.arrows = new[] { scene.arrow1 = Make("Arrow1", level1), scene.arrow2 = Make("Arrow2", level1) };
+        follow.gamePlayController = controller;
 
         scene.roadSide = Make("RoadSide", level1);
         var drop = scene.roadSide.AddComponent<StoneDrop>();

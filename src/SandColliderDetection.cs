@@ -42,6 +42,9 @@ public class SandColliderDetection : MonoBehaviour
     /// </summary>
     IEnumerator updateSand()
     {
+        // The patch this step started on, even if another trigger changes indexNo during the wait.
+        int indexNo = this.indexNo;
+
         mudClearText.text = count + "/3";
 
         float x = mudParent[indexNo].transform.localScale.x;

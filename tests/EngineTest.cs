@@ -48,6 +48,15 @@ public abstract class EngineTest : IDisposable
         return other.AddComponent<Collider>();
     }
 
+    /// <summary>Runs the frames around the moment the object should show, checking it shows only then.</summary>
+    protected static void ShowsAfter(GameObject shown, float seconds)
+    {
+        PlayerLoop.Run(seconds - 0.25f);
+        Assert.False(shown.activeSelf);
+        PlayerLoop.Run(0.5f);
+        Assert.True(shown.activeSelf);
+    }
+
     protected static void Enter(Component target, Collider other) => target.gameObject.SendMessage("OnTriggerEnter", other);
     protected static void Exit(Component target, Collider other) => target.gameObject.SendMessage("OnTriggerExit", other);
 

@@ -198,10 +198,7 @@ public class RockParkingMudExcavatorTests : EngineTest
         }
         Assert.Equal((false, true), (stages[0].activeSelf, stages[1].activeSelf));
         Assert.True(dozer.rigidBody.isKinematic);
-        PlayerLoop.Run(6.8f);
-        Assert.False(complete.activeSelf);
-        PlayerLoop.Run(0.3f);
-        Assert.True(complete.activeSelf);
+        ShowsAfter(complete, 6.9f);
     }
 
     [Fact]

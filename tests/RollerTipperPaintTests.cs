@@ -84,10 +84,8 @@ public class RollerTipperPaintTests : EngineTest
             Exit(roller, patch);
         }
         Assert.Equal(new[] { false, true }, Active(cameras));
-        PlayerLoop.Run(6.5f);
-        Assert.False(complete.activeSelf);
-        PlayerLoop.Run(0.6f);
-        Assert.Equal((true, 0, 0.00001f), (complete.activeSelf, PlayerPrefs.GetInt("level5StageNumber"), Time.timeScale));
+        ShowsAfter(complete, 6.7f);
+        Assert.Equal((0, 0.00001f), (PlayerPrefs.GetInt("level5StageNumber"), Time.timeScale));
     }
 
     [Fact]
@@ -160,10 +158,7 @@ public class RollerTipperPaintTests : EngineTest
         }
         Assert.Equal(new[] { false, false, true }, Active(cameras));
         Assert.Equal(new Vector3(40f, 10f, 40f), load.transform.localScale);
-        PlayerLoop.Run(7.4f);
-        Assert.False(complete.activeSelf);
-        PlayerLoop.Run(0.6f);
-        Assert.True(complete.activeSelf);
+        ShowsAfter(complete, 7.7f);
     }
 
     [Fact]
@@ -199,10 +194,8 @@ public class RollerTipperPaintTests : EngineTest
         }
         Assert.Equal(new[] { false, true }, Active(cameras));
         Assert.True(roller.vehicle.isKinematic);
-        PlayerLoop.Run(4.8f);
-        Assert.Equal((false, 0), (complete.activeSelf, Printed("ShowInterstitial(2)")));
-        PlayerLoop.Run(0.3f);
-        Assert.Equal((true, 1), (complete.activeSelf, Printed("ShowInterstitial(2)")));
+        ShowsAfter(complete, 4.85f);
+        Assert.Equal(1, Printed("ShowInterstitial(2)"));
     }
 
     [Fact]

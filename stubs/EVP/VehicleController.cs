@@ -7,10 +7,7 @@ namespace EVP
 {
     public class VehicleController : MonoBehaviour
     {
-        public float maxSpeed = 20f;
-        public float acceleration = 5f;
-        public float brakeDeceleration = 10f;
-        public float turnRate = 40f;
+        const float maxSpeed = 20f, acceleration = 5f, brakeDeceleration = 10f, turnRate = 40f;
 
         public float steerInput;
         public float throttleInput;

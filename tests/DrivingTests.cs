@@ -51,6 +51,7 @@ public class DrivingTests : EngineTest
         dozer.rotation = Quaternion.Euler(30f, 100f, 15f);
         Input.Press(KeyCode.Return);
         PlayerLoop.Run(0.04f);
+        Input.Release(KeyCode.Return);
         Assert.Equal(0f, dozer.rotation.eulerAngles.x, 3);
         Assert.Equal(0f, dozer.rotation.eulerAngles.z, 3);
         Assert.Equal(100f, dozer.rotation.eulerAngles.y, 3);

@@ -25,8 +25,7 @@ public class DrivingTests : EngineTest
     [Fact]
     public void OnScreenButtons_DriveSteerBrakeAndResetTheVehicle()
     {
-        PlayerPrefs.SetInt("levelNumber", 1);
-        var scene = FirstScene.Build();
+        var scene = Load(1);
         PlayerLoop.Frame();
         var buttons = scene.inputManager;
         var dozer = scene.player.transform;
@@ -61,8 +60,7 @@ public class DrivingTests : EngineTest
     [Fact]
     public void ContinuousForwardAndReverse_BrakesBeforeChangingDirection()
     {
-        PlayerPrefs.SetInt("levelNumber", 1);
-        var scene = FirstScene.Build();
+        var scene = Load(1);
         PlayerLoop.Frame();
         var buttons = scene.inputManager;
         var vehicle = scene.vehicle;

@@ -26,6 +26,16 @@ public abstract class EngineTest : IDisposable
     /// <summary>How often the printed output holds the text, such as an ad asked of ConsoliAds.</summary>
     protected int Printed(string text) => log.ToString().Split(text).Length - 1;
 
+    /// <summary>The engine anew, with the level (and a stage key) saved, and FirstScene loaded.</summary>
+    protected static FirstScene Load(int levelNumber, string stageKey = null, int stage = 0)
+    {
+        PlayerLoop.Reset();
+        PlayerPrefs.SetInt("levelNumber", levelNumber);
+        if (stageKey != null)
+            PlayerPrefs.SetInt(stageKey, stage);
+        return FirstScene.Build();
+    }
+
     protected static GameObject Make(string name, bool active = true, GameObject parent = null) => FirstScene.Make(name, parent, active);
 
     protected static GameObject[] Make(string name, int count, bool active) =>

@@ -4,15 +4,6 @@ using Xunit;
 
 public class GameFlowTests : EngineTest
 {
-    static FirstScene Load(int levelNumber, string stageKey = null, int stage = 0)
-    {
-        PlayerLoop.Reset();
-        PlayerPrefs.SetInt("levelNumber", levelNumber);
-        if (stageKey != null)
-            PlayerPrefs.SetInt(stageKey, stage);
-        return FirstScene.Build();
-    }
-
     static bool[] Active(FirstScene scene) => System.Array.ConvertAll(scene.levels, l => l.activeSelf);
     static bool Controls(FirstScene scene, int child) => scene.canvases.transform.GetChild(child).gameObject.activeSelf;
 

@@ -9,8 +9,7 @@ public class RockParkingMudExcavatorTests : EngineTest
     [Fact]
     public void Rocks_ArrowsFollowAndBothRocksOffTheRoadCompleteTheLevel()
     {
-        PlayerPrefs.SetInt("levelNumber", 1);
-        var scene = FirstScene.Build();
+        var scene = Load(1);
         scene.rock2.transform.localPosition = new Vector3(3f, 1f, 4f);
         PlayerLoop.Run(1.6f);
         Assert.Equal("MOVE THE ROCKS AND THROW THEM OF THE ROAD", scene.objectiveText.text);

@@ -97,7 +97,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string), (MethodInfo, bool)> methods = new Dictionary<(Type, string), (MethodInfo, bool)>();
         bool awoken;
         internal bool on, started;
 
@@ -119,9 +119,13 @@ namespace UnityEngine
         internal void Call(string methodName, object value = null)
         {
             var key = (GetType(), methodName);
-            if (!methods.TryGetValue(key, out var method))
-                methods[key] = method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            method?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 1 ? new[] { value } : null, null);
+            if (!methods.TryGetValue(key, out var found))
+            {
+                var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                methods[key] = found = (method, method?.GetParameters().Length == 1);
+            }
+            var (cached, takesValue) = found;
+            cached?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, takesValue ? new[] { value } : null, null);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);

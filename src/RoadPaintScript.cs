@@ -134,8 +134,8 @@ public class RoadPaintScript : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        // Repeated here so completion also fires on exit; levelCompleteShow only turns true after
-        // the 1 s wait, so rapid triggers can start it twice.
+        // Repeated here so completion also fires on exit; levelCompleteShow turns true as soon as
+        // completion starts, so it starts once.
         if (paint0 == true && paint1 == true && paint2 == true && paint3 == true && paint4 == true && paint5 == true && paint6 == true && paint7 == true && paint8 == true && paint9 == true && paint10 == true && paint11 == true && paint12 == true && paint13 == true && levelCompleteShow == false)
         {
             StartCoroutine(levelComplete());
@@ -145,11 +145,11 @@ public class RoadPaintScript : MonoBehaviour
     IEnumerator levelComplete()
     {
 
+        levelCompleteShow = true;
 
         yield return new WaitForSeconds(1f);
         // Freezes the car and swaps to the second camera, then shows the panel and ad 4 s later.
         car.isKinematic = true;
-        levelCompleteShow = true;
         camera[0].SetActive(false);
         camera[1].SetActive(true);
 

@@ -199,7 +199,7 @@ public class RollerTipperPaintTests : EngineTest
     }
 
     [Fact]
-    public void RoadPainting_PaintsEachPlane_CompletesOnlyWhenAll14ArePainted()
+    public void RoadPainting_PaintsEachPlane_CompletesOnceOnlyWhenAll14ArePainted()
     {
         var cameras = Cameras(2);
         var marker = Make("Marker").AddComponent<MeshRenderer>();
@@ -223,10 +223,12 @@ public class RollerTipperPaintTests : EngineTest
 
         Enter(painter, Other("road_13", "PainterRoad"));
         Assert.True(planes[13].enabled);
-        PlayerLoop.Run(1.02f);
+        PlayerLoop.Run(0.3f);
+        Exit(painter, Other("road_12", "PainterRoad"));
+        PlayerLoop.Run(0.72f);
         Assert.Equal((true, false), (painter.car.isKinematic, complete.activeSelf));
         Assert.Equal(new[] { false, true }, Active(cameras));
-        PlayerLoop.Run(4f);
+        PlayerLoop.Run(4.5f);
         Assert.Equal((true, 1), (complete.activeSelf, Printed("ShowInterstitial(2)")));
     }
 }

@@ -9,8 +9,7 @@ public class DrivingTests : EngineTest
     {
         foreach (var (level, tag) in new[] { (1, "player"), (4, "player2") })
         {
-            PlayerLoop.Reset();
-            PlayerPrefs.SetInt("levelNumber", level);
+            Restart(level);
             var player = Vehicle("player").target;
             var player2 = Vehicle("player2").target;
             var input = Add<GamePlayManager>("Hookup", m => m.gameObject.AddComponent<CustomVehicleStandardInput>())
@@ -90,9 +89,7 @@ public class DrivingTests : EngineTest
     {
         foreach (var (level, stage, car, hydraulicCar) in new[] { (4, 2, 4, 4), (7, 1, 2, 7), (7, 2, 3, 7), (2, 2, 2, 3) })
         {
-            PlayerLoop.Reset();
-            PlayerPrefs.SetInt("levelNumber", level);
-            PlayerPrefs.SetInt("level2StageNumber", stage);
+            Restart(level, "level2StageNumber", stage);
             var cars = new CustomVehicleStandardInput[8];
             for (int i = 0; i < cars.Length; i++)
                 cars[i] = Vehicle();
@@ -125,8 +122,7 @@ public class DrivingTests : EngineTest
         var cases = new[] { (1, new Vector3(0, 0, 2), 0, -1f), (1, new Vector3(-2, 0, 0), 0, 1f), (5, new Vector3(0, 0, 2), 1, 1f), (3, new Vector3(0, 0, -2), 1, 1f), (2, new Vector3(0.9f, 0, -0.9f), 0, 0f) };
         foreach (var (level, velocity, material, sign) in cases)
         {
-            PlayerLoop.Reset();
-            PlayerPrefs.SetInt("levelNumber", level);
+            Restart(level);
             var belt = Add<UpdateCarBelt>("Belt", b =>
             {
                 b.gameObject.AddComponent<Rigidbody>().velocity = velocity;

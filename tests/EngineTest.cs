@@ -26,13 +26,19 @@ public abstract class EngineTest : IDisposable
     /// <summary>How often the printed output holds the text, such as an ad asked of ConsoliAds.</summary>
     protected int Printed(string text) => log.ToString().Split(text).Length - 1;
 
-    /// <summary>The engine anew, with the level (and a stage key) saved, and FirstScene loaded.</summary>
-    protected static FirstScene Load(int levelNumber, string stageKey = null, int stage = 0)
+    /// <summary>The engine anew, with the level (and a stage key) saved.</summary>
+    protected static void Restart(int levelNumber, string stageKey = null, int stage = 0)
     {
         PlayerLoop.Reset();
         PlayerPrefs.SetInt("levelNumber", levelNumber);
         if (stageKey != null)
             PlayerPrefs.SetInt(stageKey, stage);
+    }
+
+    /// <summary>The engine anew, with the level (and a stage key) saved, and FirstScene loaded.</summary>
+    protected static FirstScene Load(int levelNumber, string stageKey = null, int stage = 0)
+    {
+        Restart(levelNumber, stageKey, stage);
         return FirstScene.Build();
     }
 
@@ -50,6 +56,8 @@ public abstract class EngineTest : IDisposable
         made.SetActive(true);
         return script;
     }
+
+    protected static bool[] Active(GameObject[] objects) => Array.ConvertAll(objects, o => o.activeSelf);
 
     protected static Collider Other(string name, string tag = "Untagged")
     {

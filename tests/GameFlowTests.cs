@@ -4,14 +4,13 @@ using Xunit;
 
 public class GameFlowTests : EngineTest
 {
-    static bool[] Active(FirstScene scene) => System.Array.ConvertAll(scene.levels, l => l.activeSelf);
     static bool Controls(FirstScene scene, int child) => scene.canvases.transform.GetChild(child).gameObject.activeSelf;
 
     [Fact]
     public void LevelSelection_ShowsOnlyTheSavedLevelWithItsControls()
     {
         var scene = Load(4);
-        Assert.Equal(new[] { false, false, false, true, false, false, false }, Active(scene));
+        Assert.Equal(new[] { false, false, false, true, false, false, false }, Active(scene.levels));
         Assert.True(Controls(scene, 0));
         Assert.False(Controls(scene, 1));
 
@@ -21,7 +20,7 @@ public class GameFlowTests : EngineTest
         Assert.False(Controls(scene, 0));
 
         scene = Load(-1);
-        Assert.All(Active(scene), Assert.True);
+        Assert.All(Active(scene.levels), Assert.True);
         Assert.False(Controls(scene, 0) || Controls(scene, 1));
     }
 

@@ -32,9 +32,7 @@ public class RockParkingMudExcavatorTests : EngineTest
         var cases = new[] { (1, 0, 0, "Fail1"), (5, 0, 0, "Fail2"), (2, 1, 1, "Fail2"), (2, 2, 0, "Fail2"), (2, 2, 1, "FirstScene") };
         foreach (var (level, stage, checkpoint, result) in cases)
         {
-            PlayerLoop.Reset();
-            PlayerPrefs.SetInt("levelNumber", level);
-            PlayerPrefs.SetInt("level2StageNumber", stage);
+            Restart(level, "level2StageNumber", stage);
             PlayerPrefs.SetInt("level2CheckPoint", checkpoint);
             string loaded = null;
             SceneManager.sceneLoaded += (next, mode) => loaded = next.name;

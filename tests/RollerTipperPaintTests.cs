@@ -13,8 +13,6 @@ public class RollerTipperPaintTests : EngineTest
         return cameras;
     }
 
-    static bool[] Active(GameObject[] objects) => Array.ConvertAll(objects, o => o.activeSelf);
-
     [Fact]
     public void Level5_ResumesTheSavedStage()
     {

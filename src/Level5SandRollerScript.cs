@@ -25,6 +25,7 @@ public class Level5SandRollerScript : MonoBehaviour
     private bool mud2Complete;
     private bool mud3Complete;
     private bool mud4Complete;
+    private IEnumerator sandRoutine;
 
     /// <summary>
     /// Raises the current patch by 0.0002 every 0.1 s while colliding; from a local y of 0 that
@@ -32,6 +33,8 @@ public class Level5SandRollerScript : MonoBehaviour
     /// </summary>
     IEnumerator updateSand()
     {
+        // The patch this step started on, even if another trigger changes indexNo during the wait.
+        int indexNo = this.indexNo;
         mudClearText.text = count + "/4";
         if (indexNo != -1)
         {
@@ -49,8 +52,8 @@ public class Level5SandRollerScript : MonoBehaviour
                 Debug.Log("Mud Colliding");
                 mudParent[indexNo].transform.localPosition = new Vector3(X_Value, Y_Value, Z_Value);
                 // Each step starts the next coroutine itself rather than looping, so the chain
-                // ends when isCollide goes false.
-                StartCoroutine(updateSand());
+                // ends when isCollide goes false or the trigger is left.
+                StartCoroutine(sandRoutine = updateSand());
             }
             else if (isCollide)
             {
@@ -123,7 +126,7 @@ public class Level5SandRollerScript : MonoBehaviour
             if (indexNo == 0 || indexNo == 1 || indexNo == 2 || indexNo == 3)
             {
                 isCollide = true;
-                StartCoroutine(updateSand());
+                StartCoroutine(sandRoutine = updateSand());
             }
         }
     }
@@ -134,7 +137,8 @@ public class Level5SandRollerScript : MonoBehaviour
         if (count == 4)
             StartCoroutine(activeCompleteLevelPanel());
         isCollide = false;
-        StopCoroutine(updateSand());
+        if (sandRoutine != null)
+            StopCoroutine(sandRoutine);
     }
 
     IEnumerator activeCompleteLevelPanel()

@@ -26,6 +26,8 @@ public class Level7SandRollerScript : MonoBehaviour
     bool mudZone = false;
     int indexNo = -1;
     int count = 0;
+    IEnumerator sandRoutine;
+    bool levelCompleteShow = false;
 
 
     bool mud1Complete = false;
@@ -56,7 +58,7 @@ public class Level7SandRollerScript : MonoBehaviour
                 Debug.Log("Mud Colliding");
                 Debug.Log("indexNo is: " + index);
                 mudParent[index].transform.localPosition = new Vector3(x, y, z);
-                StartCoroutine(updateSand(index));
+                StartCoroutine(sandRoutine = updateSand(index));
 
             }
             else if (isCollide)
@@ -98,8 +100,8 @@ public class Level7SandRollerScript : MonoBehaviour
                 }
                 mudClearText.text = count.ToString() + "/6";
 
-                // Reaching six may start the complete coroutine again from the trigger handlers,
-                // each run showing the panel and an interstitial.
+                // Reaching six may start the complete coroutine again from the trigger handlers; only
+                // its first run shows the panel and an interstitial.
                 if (count == 6)
                 {
                     camera[0].SetActive(false);
@@ -138,13 +140,16 @@ public class Level7SandRollerScript : MonoBehaviour
             if (indexNo != -1)
             {
                 isCollide = true;
-                StartCoroutine(updateSand(indexNo));
+                StartCoroutine(sandRoutine = updateSand(indexNo));
             }
         }
 
     }
     IEnumerator activeCompleteLevelPanel()
     {
+        if (levelCompleteShow)
+            yield break;
+        levelCompleteShow = true;
         yield return new WaitForSeconds(5f);
         ConsoliAds.Instance.ShowInterstitial(2);
         ConsoliAds.Instance.LogScreen("level win...");
@@ -163,8 +168,7 @@ public class Level7SandRollerScript : MonoBehaviour
         }
 
         isCollide = false;
-        // StopCoroutine with a fresh enumerator does not match the running one; clearing isCollide
-        // is what ends the sinking.
-        StopCoroutine(updateSand(indexNo));
+        if (sandRoutine != null)
+            StopCoroutine(sandRoutine);
     }
 }

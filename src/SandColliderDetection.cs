@@ -35,6 +35,8 @@ public class SandColliderDetection : MonoBehaviour
 
     private int indexNo;
 
+    private IEnumerator sandRoutine;
+
     /// <summary>
     /// Runs every 0.1 s while the car stays on a patch. Each tick narrows the patch's x scale by
     /// 0.08 and raises y by 0.09. From x = 1.0 it takes about 12 ticks (about 1.2 s) before the
@@ -69,7 +71,7 @@ public class SandColliderDetection : MonoBehaviour
 
             mudParent[indexNo].transform.localScale = new Vector3(x, y, z);
 
-            StartCoroutine(updateSand());
+            StartCoroutine(sandRoutine = updateSand());
         }
 		else if (x < 0.08000066f && isCollide)
         {
@@ -158,11 +160,15 @@ public class SandColliderDetection : MonoBehaviour
         {
             StartCoroutine(activeCompleteLevelPanel());
         }
-        else if (indexNo == 0 || indexNo == 1 || indexNo == 2)
+        // A patch starts a step, and so does any trigger entered while on a patch; the step
+        // running before is stopped, so one chain runs.
+        else if (isCollide || collidedMudName == "road mud - 01" || collidedMudName == "road mud - 02" || collidedMudName == "road mud - 03")
         {
             isCollide = true;            
 
-            StartCoroutine(updateSand());
+            if (sandRoutine != null)
+                StopCoroutine(sandRoutine);
+            StartCoroutine(sandRoutine = updateSand());
         }
     }
     void OnTriggerExit(Collider col)
@@ -179,6 +185,7 @@ public class SandColliderDetection : MonoBehaviour
 
         isCollide = false;
 
-        StopCoroutine(updateSand());
+        if (sandRoutine != null)
+            StopCoroutine(sandRoutine);
     }
 }

@@ -44,18 +44,18 @@ public class GameFlowTests : EngineTest
     [Fact]
     public void LevelNavigation_NextRestartAndLevelSelection()
     {
-        var scene = Load(3, "level2StageNumber", 2);
+        var scene = Load(6, "level2StageNumber", 2);
         PlayerPrefs.SetInt("level2CheckPoint", 1);
         string loaded = null;
         SceneManager.sceneLoaded += (next, mode) => { loaded = next.name; if (next.name == "FirstScene") scene = FirstScene.Build(); };
 
         scene.controller.PauseGame(0);
         scene.controller.loadNextLevelScene();
-        Assert.Equal(4, PlayerPrefs.GetInt("levelNumber"));
-        Assert.Equal(0, PlayerPrefs.GetInt("level2StageNumber"));
+        Assert.Equal(7, PlayerPrefs.GetInt("levelNumber"));
+        Assert.Equal(1, PlayerPrefs.GetInt("level2StageNumber"));
         Assert.Equal(0, PlayerPrefs.GetInt("level2CheckPoint"));
-        Assert.True(scene.levels[3].activeSelf);
-        Assert.False(scene.levels[2].activeSelf);
+        Assert.True(scene.levels[6].activeSelf);
+        Assert.False(scene.levels[5].activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
         PlayerPrefs.SetInt("levelNumber", 2);

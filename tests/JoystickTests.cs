@@ -68,6 +68,7 @@ public class JoystickTests : EngineTest
             Assert.Equal(Quaternion.identity, rig.bucket.rotation);
 
             rig.joystick.OnDrag(At(190f, 100f));
+            rig.joystick.OnDrag(At(190f, 100f));
             Assert.Equal(1f, Horizontal);
             PlayerLoop.Run(0.5f);
             var sideways = first ? rig.arm.rotation.eulerAngles.y : rig.bucket.localEulerAngles.x;
@@ -77,7 +78,7 @@ public class JoystickTests : EngineTest
             rig.joystick.OnDrag(At(140f, 40f));
             Assert.Equal((0f, -1f), (Horizontal, Vertical));
             PlayerLoop.Run(0.5f);
-            Assert.InRange((first ? rig.bucket : rig.arm).localEulerAngles.x, 0.9f, 2.1f);
+            Assert.InRange((first ? rig.bucket : rig.arm).localEulerAngles.x, 0.9f, 1.1f);
 
             rig.joystick.OnPointerUp(At(140f, 40f));
             Assert.Equal((0f, 0f), (Horizontal, Vertical));

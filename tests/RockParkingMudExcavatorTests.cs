@@ -199,15 +199,18 @@ public class RockParkingMudExcavatorTests : EngineTest
     }
 
     [Fact]
-    public void MudClearing_NeedsTheZone_AndACleanedPatchCountsOnce()
+    public void MudClearing_NeedsTheZoneAndThePatch_AndACleanedPatchCountsOnce()
     {
         var (dozer, text, patches, _, _, _) = Mud();
-        var patch = Other("road mud - 01");
+        var (zone, patch) = (Other("road mud1"), Other("road mud - 01"));
+        Enter(dozer, zone);
+        PlayerLoop.Run(1f);
+        Exit(dozer, zone);
         Enter(dozer, patch);
         PlayerLoop.Run(1f);
         Assert.Equal(1f, patches[0].transform.localScale.x);
 
-        Enter(dozer, Other("road mud1"));
+        Enter(dozer, zone);
         PlayerLoop.Run(1.6f);
         Assert.Equal("1/3", text.text);
         Exit(dozer, patch);

@@ -76,6 +76,12 @@ public class RollerTipperPaintTests : EngineTest
             PlayerLoop.Run(2f);
             Assert.InRange(patches[n - 1].transform.localPosition.y, 0.0035f, 0.0045f);
             Assert.True(arrows[n - 1].activeSelf);
+            if (n == 1)
+            {
+                Enter(roller, Other("Sign"));
+                PlayerLoop.Run(0.2f);
+                Enter(roller, patch);
+            }
             PlayerLoop.Run(2f);
             Assert.InRange(patches[n - 1].transform.localPosition.y, 0.0071f, 0.0073f);
             Assert.Equal((false, n + "/4"), (arrows[n - 1].activeSelf, text.text));

@@ -20,10 +20,10 @@ namespace AdColony {
 		Badge = 1,
 		Sound = 2,
 		/// <summary>
-		/// Alert is 3, equal to Badge | Sound, so it cannot be told apart from that combination as
-		/// a flag.
+		/// Alert has a bit of its own, so it can be told apart from Badge | Sound and combined with
+		/// them.
 		/// </summary>
-		Alert = 3
+		Alert = 4
 	}
 
 	/// Pub services status type.

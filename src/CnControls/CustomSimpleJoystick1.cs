@@ -15,6 +15,7 @@ namespace CnControls
         public Transform angleRotation;
         private float myValue;
         private bool rotationOn;
+        private bool rotationRunning;
         private bool rightRotation = false ;
         private bool leftRotation = false ;
         private bool upRotation = false ;
@@ -97,6 +98,8 @@ namespace CnControls
         {
             CnInputManager.UnregisterVirtualAxis(HorizintalAxis);
             CnInputManager.UnregisterVirtualAxis(VerticalAxis);
+            // Disabling stops the running rotation chain, so the next push starts a new one.
+            rotationRunning = false;
         }
 
         public virtual void OnDrag(PointerEventData eventData)
@@ -157,14 +160,15 @@ namespace CnControls
             HorizintalAxis.Value = horizontalMovement;
             VerticalAxis.Value = verticalMovement;
 
-            // Each axis beyond ±0.8 sets its direction flag and starts a rotation step. The
-            // opposite flag is cleared, so only one direction per axis is active.
+            // Each axis beyond ±0.8 sets its direction flag and starts a rotation chain unless one
+            // is running. The opposite flag is cleared, so only one direction per axis is active.
             if (horizontalMovement > 0.8f)
             {
                 rotationOn = true;
                 rightRotation = true;
                 leftRotation = false;
-                StartCoroutine(showParkingImage());
+                if (!rotationRunning)
+                    StartCoroutine(showParkingImage());
             }
             else
             {
@@ -176,7 +180,8 @@ namespace CnControls
                 rotationOn = true;
                 leftRotation = true;
                 rightRotation = false;
-                StartCoroutine(showParkingImage());
+                if (!rotationRunning)
+                    StartCoroutine(showParkingImage());
             }
             else
             {
@@ -188,7 +193,8 @@ namespace CnControls
                 rotationOn = true;
                 upRotation = true;
                 downRotation = false;
-                StartCoroutine(showParkingImage());
+                if (!rotationRunning)
+                    StartCoroutine(showParkingImage());
             }
             else
             {
@@ -200,7 +206,8 @@ namespace CnControls
                 rotationOn = true;
                 downRotation = true;
                 upRotation = false;
-                StartCoroutine(showParkingImage());
+                if (!rotationRunning)
+                    StartCoroutine(showParkingImage());
             }
             else
             {
@@ -217,7 +224,9 @@ namespace CnControls
         IEnumerator showParkingImage()
         {
             // A zero wait still yields, so each step runs a frame after the previous one.
+            rotationRunning = true;
             yield return new WaitForSeconds(0f);
+            rotationRunning = false;
             if (rotationOn)
             {
                 float rotation = 0f;
@@ -258,8 +267,8 @@ namespace CnControls
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            StopCoroutine(showParkingImage());
-            // Clearing rotationOn makes every pending rotation chain end at its next step.
+            StopAllCoroutines();
+            // The rotation chain stops at once; resetMovement lets the next push start another.
             resetMovement();
             _baseTransform.anchoredPosition = _initialBasePosition;
             _stickTransform.anchoredPosition = _initialStickPosition;
@@ -304,6 +313,7 @@ namespace CnControls
         {
             rotationOn = false;
             rightRotation = false;
+            rotationRunning = false;
 
 
 

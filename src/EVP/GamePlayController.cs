@@ -105,7 +105,7 @@ namespace EVP
 
             // Clears stored stage and checkpoint so the level starts fresh rather than resuming an
             // earlier run.
-            if (nextLevelNumber == 4)
+            if (nextLevelNumber == 7)
             {
                 initializeLevel2PlayerPref();
             }

@@ -130,8 +130,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
 
-        /// <summary>Stops only the coroutine running this very enumerator.</summary>
-        public void StopCoroutine(IEnumerator routine) => Coroutine.Stop(c => c.routine == routine);
+        /// <summary>Stops only the coroutine running this very enumerator; null throws, as in the engine.</summary>
+        public void StopCoroutine(IEnumerator routine)
+        {
+            if (routine == null)
+                throw new NullReferenceException("routine is null");
+            Coroutine.Stop(c => c.routine == routine);
+        }
+
+        public void StopAllCoroutines() => Coroutine.Stop(c => c.owner == this);
     }
 
     public class WaitForSeconds

@@ -167,8 +167,7 @@ namespace CnControls
                 rotationOn = true;
                 rightRotation = true;
                 leftRotation = false;
-                if (!rotationRunning)
-                    StartCoroutine(showParkingImage());
+                StartCoroutine(showParkingImage());
             }
             else
             {
@@ -180,8 +179,7 @@ namespace CnControls
                 rotationOn = true;
                 leftRotation = true;
                 rightRotation = false;
-                if (!rotationRunning)
-                    StartCoroutine(showParkingImage());
+                StartCoroutine(showParkingImage());
             }
             else
             {
@@ -193,8 +191,7 @@ namespace CnControls
                 rotationOn = true;
                 upRotation = true;
                 downRotation = false;
-                if (!rotationRunning)
-                    StartCoroutine(showParkingImage());
+                StartCoroutine(showParkingImage());
             }
             else
             {
@@ -206,8 +203,7 @@ namespace CnControls
                 rotationOn = true;
                 downRotation = true;
                 upRotation = false;
-                if (!rotationRunning)
-                    StartCoroutine(showParkingImage());
+                StartCoroutine(showParkingImage());
             }
             else
             {
@@ -223,8 +219,11 @@ namespace CnControls
         /// </summary>
         IEnumerator showParkingImage()
         {
-            // A zero wait still yields, so each step runs a frame after the previous one.
+            // One chain runs at a time: a start while one waits for its step ends at once.
+            if (rotationRunning)
+                yield break;
             rotationRunning = true;
+            // A zero wait still yields, so each step runs a frame after the previous one.
             yield return new WaitForSeconds(0f);
             rotationRunning = false;
             if (rotationOn)

@@ -167,7 +167,7 @@ namespace CnControls
                 rotationOn = true;
                 rightRotation = true;
                 leftRotation = false;
-                StartCoroutine(showParkingImage());
+                StartCoroutine(rotationCoroutine());
             }
             else
             {
@@ -179,7 +179,7 @@ namespace CnControls
                 rotationOn = true;
                 leftRotation = true;
                 rightRotation = false;
-                StartCoroutine(showParkingImage());
+                StartCoroutine(rotationCoroutine());
             }
             else
             {
@@ -191,7 +191,7 @@ namespace CnControls
                 rotationOn = true;
                 upRotation = true;
                 downRotation = false;
-                StartCoroutine(showParkingImage());
+                StartCoroutine(rotationCoroutine());
             }
             else
             {
@@ -203,7 +203,7 @@ namespace CnControls
                 rotationOn = true;
                 downRotation = true;
                 upRotation = false;
-                StartCoroutine(showParkingImage());
+                StartCoroutine(rotationCoroutine());
             }
             else
             {
@@ -217,7 +217,7 @@ namespace CnControls
         /// wins over the up or down tilt when both are set. Each step rotates Time.deltaTime × 2
         /// degrees, about 0.033 at 60 fps.
         /// </summary>
-        IEnumerator showParkingImage()
+        IEnumerator rotationCoroutine()
         {
             // One chain runs at a time: a start while one waits for its step ends at once.
             if (rotationRunning)
@@ -243,7 +243,7 @@ namespace CnControls
                     }
                     angleRotation.Rotate(rotation, 0f, 0f);
 
-                    StartCoroutine(showParkingImage());
+                    StartCoroutine(rotationCoroutine());
                 }
                 else if (upRotation || downRotation)
                 {
@@ -257,7 +257,7 @@ namespace CnControls
                         rotation = Time.deltaTime * 2f;
                     }
                     mainTransform.Rotate(rotation, 0f, 0f);
-                    StartCoroutine(showParkingImage());
+                    StartCoroutine(rotationCoroutine());
 
                 }
                

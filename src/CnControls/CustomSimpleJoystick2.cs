@@ -49,7 +49,7 @@ namespace CnControls
         private RectTransform _stickTransform;
         private float _oneOverMovementRange;
 
-        protected VirtualAxis HorizintalAxis;
+        protected VirtualAxis HorizontalAxis;
         protected VirtualAxis VerticalAxis;
 
         /// <summary>
@@ -87,16 +87,16 @@ namespace CnControls
         {
             // Reusing the existing axis objects keeps the same instances across disable and
             // enable, so OnDisable unregisters exactly what was registered.
-            HorizintalAxis = HorizintalAxis ?? new VirtualAxis(HorizontalAxisName);
+            HorizontalAxis = HorizontalAxis ?? new VirtualAxis(HorizontalAxisName);
             VerticalAxis = VerticalAxis ?? new VirtualAxis(VerticalAxisName);
 
-            CnInputManager.RegisterVirtualAxis(HorizintalAxis);
+            CnInputManager.RegisterVirtualAxis(HorizontalAxis);
             CnInputManager.RegisterVirtualAxis(VerticalAxis);
         }
 
         private void OnDisable()
         {
-            CnInputManager.UnregisterVirtualAxis(HorizintalAxis);
+            CnInputManager.UnregisterVirtualAxis(HorizontalAxis);
             CnInputManager.UnregisterVirtualAxis(VerticalAxis);
             // Disabling stops the running rotation chain, so the next push starts a new one.
             rotationRunning = false;
@@ -157,7 +157,7 @@ namespace CnControls
             // push gives 40 × 0.02 = 0.8.
             var horizontalMovement = Mathf.Clamp(normalizedPos.x *_oneOverMovementRange, -1f, 1f);
             var verticalMovement   = Mathf.Clamp(normalizedPos.y*_oneOverMovementRange, -1f, 1f);
-            HorizintalAxis.Value = horizontalMovement;
+            HorizontalAxis.Value = horizontalMovement;
             VerticalAxis.Value = verticalMovement;
 
             // Each axis beyond ±0.8 sets its direction flag and starts a rotation chain unless one
@@ -272,7 +272,7 @@ namespace CnControls
             _baseTransform.anchoredPosition = _initialBasePosition;
             _stickTransform.anchoredPosition = _initialStickPosition;
             _intermediateStickPosition = _initialStickPosition;
-            HorizintalAxis.Value = VerticalAxis.Value = 0f;
+            HorizontalAxis.Value = VerticalAxis.Value = 0f;
             if (HideOnRelease)
                 Hide(true);
         }

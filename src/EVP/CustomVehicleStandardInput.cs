@@ -140,7 +140,7 @@ namespace EVP
             if (continuousForwardAndReverse)
             {
                 const float moveMinSpeed = 0.1f;
-                const float reverseMinImput = 0.1f;
+                const float reverseMinInput = 0.1f;
                 // A speed of 0.1 or less counts as stopped, so a slowly rolling vehicle still
                 // switches to reverse drive.
                 bool moving = target.speed > moveMinSpeed;
@@ -150,12 +150,12 @@ namespace EVP
                     _throttleInput = forwardInput;
                     _brakeInput = reverseInput;
                 }
-                else if (reverseInput > reverseMinImput)
+                else if (reverseInput > reverseMinInput)
                 {
                     _throttleInput = -reverseInput;
                     _brakeInput = 0;
                 }
-                else if (forwardInput > reverseMinImput)
+                else if (forwardInput > reverseMinInput)
                 {
                     if (target.speed < -moveMinSpeed)
                     {

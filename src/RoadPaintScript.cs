@@ -48,10 +48,10 @@ public class RoadPaintScript : MonoBehaviour
             Debug.Log("col.name is:" + col.name);
             // Collider names must end in _N with N a valid index into painterRoadPlane, or this
             // throws.
-            int splitName = System.Convert.ToInt32(col.name.Split('_')[1]);
-            painterRoadPlane[splitName].enabled = true;
+            int planeIndex = System.Convert.ToInt32(col.name.Split('_')[1]);
+            painterRoadPlane[planeIndex].enabled = true;
 
-            switch (splitName)
+            switch (planeIndex)
             {
                 case 0:
                     {

@@ -78,11 +78,11 @@ public class Level2ParkingScript : MonoBehaviour {
     /// </summary>
     IEnumerator ShowFirstStageCutScene()
     {
-        var i = game.GetComponent<InputManager>();
-        i.handBreakInput(1);
+        var inputManager = game.GetComponent<InputManager>();
+        inputManager.handBreakInput(1);
 
         yield return new WaitForSeconds(3f);
-        i.handBreakInput(0);
+        inputManager.handBreakInput(0);
         parkingImage.fillAmount = 0f;
         parkingImage.gameObject.SetActive(false);
         gameObjects[0].SetActive(false);
@@ -97,7 +97,7 @@ public class Level2ParkingScript : MonoBehaviour {
         // Saved so a reload resumes stage 2 via the load scripts.
         PlayerPrefs.SetInt("level2StageNumber", 2);
 
-        i.selectedCar = 3;
+        inputManager.selectedCar = 3;
         canvases.transform.GetChild(0).gameObject.SetActive(true);
         canvases.transform.GetChild(1).gameObject.SetActive(false);
 

@@ -172,14 +172,14 @@ namespace EVP
         {
             globallevNo = levelNo;
 
-            StartCoroutine(ObjectShowCoroutine(levelNo));
+            StartCoroutine(ObjectiveShowCoroutine(levelNo));
 
             // Runs after StartCoroutine, so the 1.5 second WaitForSeconds runs at normal speed
             // even if the game was paused.
             Time.timeScale = 1.0f;
         }
 
-        IEnumerator ObjectShowCoroutine(float levNo)
+        IEnumerator ObjectiveShowCoroutine(float levNo)
         {
             yield return new WaitForSeconds(1.5f);
             objectiveTextPanel.SetActive(true);

@@ -17,7 +17,7 @@ public class HidrolicInputManager : MonoBehaviour
     void Start()
     {
         levelNumber = PlayerPrefs.GetInt("levelNumber", 1);
-        selectedCar = (levelNumber);
+        selectedCar = levelNumber;
         Debug.Log("Level no is: " + levelNumber);
         Debug.Log("Selected car is: " + selectedCar);
 

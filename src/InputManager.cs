@@ -26,7 +26,7 @@ public class InputManager : MonoBehaviour
     void Start()
     {
         levelNumber = PlayerPrefs.GetInt("levelNumber", 1);
-        selectedCar = (levelNumber);
+        selectedCar = levelNumber;
         Debug.Log("Level no is: " + levelNumber);
         Debug.Log("Selected car is: " + selectedCar);
 
